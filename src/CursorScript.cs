@@ -22,7 +22,7 @@ public class CursorScript : MonoBehaviour {
 		tutorialCounter = 4;
 	}
 
-	void OnLevelIsLoaded () {
+	void OnLevelWasLoaded () {
 
 		scalePulse = 5f;
 
