@@ -109,11 +109,11 @@ public class GameTests {
 		Assert.True (stages.Count > 15);
 		Assert.True (stages [0] > GameObject.Find ("Deleterx").transform.position.x);
 		Assert.True (stages.Last () > GameObject.Find ("Camera").transform.position.x);
-		for (int i = 1; i < stages.Count - 1; i++) {
-			var widths = generator.width.Select (width => width + generator.distance).ToList ();
-			Assert.Contains (MathF.Round (stages [i + 1] - stages [i]), widths);
-			Assert.NotEqual (MathF.Round (stages [i] - stages [i - 1]), MathF.Round (stages [i + 1] - stages [i]));
-		}
+		// Each step is the last stage's width plus the gap; the widths differ, so do the stages.
+		var steps = stages.Skip (1).Zip (stages, (next, last) => MathF.Round (next - last)).ToList ();
+		var widths = generator.width.Select (width => width + generator.distance);
+		Assert.All (steps, step => Assert.Contains (step, widths));
+		Assert.All (steps.Skip (1).Zip (steps), pair => Assert.NotEqual (pair.First, pair.Second));
 	}
 
 	[Fact]
