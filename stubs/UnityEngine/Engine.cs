@@ -193,7 +193,7 @@ public static class Engine {
 		}
 	}
 
-	internal static IEnumerable<T> Live<T> () {
+	internal static List<T> Live<T> () {
 		return objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components.OfType<T> ()).ToList ();
 	}
 

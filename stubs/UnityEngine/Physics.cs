@@ -14,8 +14,6 @@ public class Collider2D : Component {
 
 public class BoxCollider2D : Collider2D {
 	public Vector2 size;
-
-	internal Vector2 center { get { return new Vector2 (transform.position.x, transform.position.y); } }
 }
 
 public struct RaycastHit2D {
@@ -42,13 +40,13 @@ public static class Physics2D {
 			var at = body.transform.position;
 			body.transform.position = new Vector3 (at.x + body.velocity.x * Time.deltaTime, at.y + body.velocity.y * Time.deltaTime, at.z);
 		}
-		var boxes = Engine.Live<BoxCollider2D> ().ToList ();
+		var boxes = Engine.Live<BoxCollider2D> ();
 		var now = new HashSet<(BoxCollider2D, BoxCollider2D)> ();
 		for (int i = 0; i < boxes.Count; i++) {
 			for (int j = i + 1; j < boxes.Count; j++) {
 				BoxCollider2D a = boxes [i], b = boxes [j];
 				if (!a.isTrigger && !b.isTrigger || a.GetComponent<Rigidbody2D> () == null && b.GetComponent<Rigidbody2D> () == null) continue;
-				if (MathF.Abs (a.center.x - b.center.x) >= (a.size.x + b.size.x) / 2 || MathF.Abs (a.center.y - b.center.y) >= (a.size.y + b.size.y) / 2) continue;
+				if (MathF.Abs (a.transform.position.x - b.transform.position.x) >= (a.size.x + b.size.x) / 2 || MathF.Abs (a.transform.position.y - b.transform.position.y) >= (a.size.y + b.size.y) / 2) continue;
 				now.Add ((a, b));
 				if (touching.Contains ((a, b))) continue;
 				Engine.Send (new[] { a.gameObject }, "OnTriggerEnter2D", b);
@@ -64,8 +62,8 @@ public static class Physics2D {
 		foreach (var box in Engine.Live<BoxCollider2D> ()) {
 			if ((layerMask & 1 << box.gameObject.layer) == 0) continue;
 			float near = 0, far = distance;
-			if (!Slab (origin.x, direction.x, box.center.x, box.size.x / 2, ref near, ref far)) continue;
-			if (!Slab (origin.y, direction.y, box.center.y, box.size.y / 2, ref near, ref far)) continue;
+			if (!Slab (origin.x, direction.x, box.transform.position.x, box.size.x / 2, ref near, ref far)) continue;
+			if (!Slab (origin.y, direction.y, box.transform.position.y, box.size.y / 2, ref near, ref far)) continue;
 			if (hit.collider == null || near < hit.distance) hit = new RaycastHit2D { distance = near, collider = box };
 		}
 		return hit;
