@@ -39,8 +39,8 @@ public class PlatformGeneratorScript : MonoBehaviour {
             //Set the position to the last one and add the distance
 			transform.position = new Vector3 (transform.position.x + lastWidth + distance, transform.position.y, transform.position.z);
 
-            //Generate a new random number that differs from the last one
-            while (rng == lastRNG)
+            //Generate a new random number that differs from the last one, unless there is only one stage
+            while (rng == lastRNG && stages.Length > 1)
             {
                 rng = Random.Range(0, stages.Length);
             }

@@ -79,7 +79,7 @@ public class TemMoveScript : MonoBehaviour {
 
             //if normal move down with gravity
             if (moveDistance < collisionDistance) {
-                moveDistance = gravity;
+                moveDistance = Mathf.Min (gravity, collisionDistance);
             }  else {
                 moveDistance = collisionDistance;
             }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
@@ -114,6 +115,15 @@ public class GameTests {
 		var widths = generator.width.Select (width => width + generator.distance);
 		Assert.All (steps, step => Assert.Contains (step, widths));
 		Assert.All (steps.Skip (1).Zip (steps), pair => Assert.NotEqual (pair.First, pair.Second));
+
+		// With a single stage, that one is placed each time.
+		Open ("Game");
+		generator = GameObject.Find ("Generator").GetComponent<PlatformGeneratorScript> ();
+		generator.stages = new[] { generator.stages [1] };
+		generator.width = new[] { generator.width [1] };
+		Assert.True (Task.Run (() => Run ("wait 0.1")).Wait (5000));
+		stages = Engine.objects.Where (o => o.GetComponent<StageScript> () != null).Select (o => o.transform.position.x).ToList ();
+		Assert.Equal (new float[] { -6, 6, 18, 30 }, stages);
 	}
 
 	[Fact]
