@@ -83,9 +83,8 @@ public class CursorScript : MonoBehaviour {
 
 	IEnumerator BackToMenu () {
 		yield return new WaitForSeconds (2f);
-		float fadeTime = GameObject.Find ("GUI").GetComponent<GuiScript> ().BeginFade (1);
-		// Waits long enough for the fade to finish: at speed 2, alpha goes from 0 to 1 in 0.5
-		// seconds, so 0.25 seconds reaches about half.
+		GameObject.Find ("GUI").GetComponent<GuiScript> ().BeginFade (1);
+		// Waits for about half the fade: at speed 2, alpha goes from 0 to 1 in 0.5 seconds.
 		yield return new WaitForSeconds (0.25f);
      	SceneManager.LoadScene("Menu");
 

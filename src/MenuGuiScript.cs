@@ -31,7 +31,7 @@ public class MenuGuiScript : MonoBehaviour {
 	}
 
 	IEnumerator StartGame () {
-		float fadeTime = GameObject.Find ("GUI").GetComponent<GuiScript> ().BeginFade (1);
+		GameObject.Find ("GUI").GetComponent<GuiScript> ().BeginFade (1);
 		yield return new WaitForSeconds (0.25f);
 		SceneManager.LoadScene ("Game");
 	}
