@@ -95,9 +95,9 @@ public class TemInteractScript : MonoBehaviour {
 
 
         //Stuck on the ceiling/floor/block above
-        checkRayUp = Physics2D.Raycast(new Vector2(mover.GetComponent<TemMoveScript>().transform.position.x + 0.25f, mover.GetComponent<TemMoveScript>().transform.position.y - 0.3f), Vector2.right, 100, groundMask);
+        checkRayDown = Physics2D.Raycast(new Vector2(mover.GetComponent<TemMoveScript>().transform.position.x + 0.25f, mover.GetComponent<TemMoveScript>().transform.position.y - 0.3f), Vector2.right, 100, groundMask);
         Debug.DrawRay(new Vector2(mover.GetComponent<TemMoveScript>().transform.position.x + 0.25f, mover.GetComponent<TemMoveScript>().transform.position.y - 0.3f), Vector2.right, Color.red);
-        checkRayDown = Physics2D.Raycast(new Vector2(mover.GetComponent<TemMoveScript>().transform.position.x + 0.25f, mover.GetComponent<TemMoveScript>().transform.position.y + 0.3f), Vector2.right, 100, groundMask);
+        checkRayUp = Physics2D.Raycast(new Vector2(mover.GetComponent<TemMoveScript>().transform.position.x + 0.25f, mover.GetComponent<TemMoveScript>().transform.position.y + 0.3f), Vector2.right, 100, groundMask);
         Debug.DrawRay(new Vector2(mover.GetComponent<TemMoveScript>().transform.position.x + 0.25f, mover.GetComponent<TemMoveScript>().transform.position.y + 0.3f), Vector2.right, Color.red);
 
         checkDistance = Mathf.Min(checkRayUp.distance, checkRayDown.distance);
